@@ -1,0 +1,96 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.SceneManagement;
+
+public class AI_Level01 : AIController
+{
+    private float attackTimer;
+
+    void Start()
+    {
+        me = GetComponent<Player>();
+
+        attackTimer = Random.Range(minAttackTimer, maxAttackTimer);
+    }
+
+	void FixedUpdate ()
+    {
+        attackTimer -= Time.fixedDeltaTime;
+
+        if (attackTimer <= 0f)
+        {
+            List<GameObject> availableNodes = new List<GameObject>();
+
+            GameController gc = GameObject.Find("GameController").GetComponent<GameController>();
+            GameObject[] nodeList = gc.nodeList;
+
+            for (int i = 0; i < nodeList.Length; i++)
+            {
+                if (nodeList[i].GetComponentInChildren<NodeController>().player == me.id)
+                {
+                    availableNodes.Add(nodeList[i]);
+                }
+            }
+
+            for (int i = 0; i < availableNodes.Count; i++)
+            {
+                NodeController myNode = availableNodes[i].GetComponentInChildren<NodeController>();
+
+                List<GameObject> adjacentNodes = myNode.adjacentNodes;
+
+                List<GameObject> adjacentEnemies = new List<GameObject>();
+                for (int j = 0; j < adjacentNodes.Count; j++)
+                {
+                    if (adjacentNodes[j].GetComponentInChildren<NodeController>().player != me.id)
+                    {
+                        adjacentEnemies.Add(adjacentNodes[j]);
+                    }
+                }
+
+                int target = -1;
+
+                if (adjacentEnemies.Count > 0)
+                {
+                    myNode.noAdjacentEnemies = false;
+
+                    float minStrength = myNode.currentStrength;
+                    for (int j = 0; j < adjacentEnemies.Count; j++)
+                    {
+                        if (adjacentEnemies[j].GetComponentInChildren<NodeController>().currentStrength <= minStrength)
+                        {
+                            target = adjacentNodes.IndexOf(adjacentEnemies[j]);
+                            minStrength = adjacentEnemies[j].GetComponentInChildren<NodeController>().currentStrength;
+                        }
+                    }
+                }
+                else
+                {
+                    myNode.noAdjacentEnemies = true;
+
+                    float minStrength = myNode.currentStrength;
+                    for (int j = 0; j < adjacentNodes.Count; j++)
+                    {
+                        NodeController node = adjacentNodes[j].GetComponentInChildren<NodeController>();
+                        if (node.currentStrength < minStrength && !node.noAdjacentEnemies)
+                        {
+                            target = j;
+                            minStrength = adjacentNodes[j].GetComponentInChildren<NodeController>().currentStrength;
+                        }
+                    }
+                }
+
+                if (target != -1)
+                {
+                    List<GameObject> nodeList2 = new List<GameObject>();
+
+                    nodeList2.Add(availableNodes[i]);
+                    nodeList2.Add(adjacentNodes[target].transform.GetChild(0).gameObject);
+                    myNode.SendTroops(nodeList2, 0);
+                }
+            }
+
+            attackTimer = Random.Range(minAttackTimer, maxAttackTimer);
+        }
+    }
+}

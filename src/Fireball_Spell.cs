@@ -1,0 +1,60 @@
+using UnityEngine;
+using System.Collections;
+
+public class Fireball_Spell : Spell {
+    public float areaDuration;
+    public float damagePoints;
+    public GameObject fireballPrefab;
+
+    AudioController audioController;
+
+    void Start() {
+        audioController = GameObject.Find("AudioController").GetComponent<AudioController>();
+    }
+
+    public override bool checkConditions(Vector3 position, int playerCasting) {
+        Ray ray = Camera.main.ScreenPointToRay(position);
+        // Cast ray and check if it hits the floor
+        RaycastHit hit;
+        if(Physics.Raycast(ray, out hit)) {
+            GameObject target = hit.collider.gameObject;
+            if(target.tag.Equals("Floor")) {
+                return true;
+            }
+        }
+        return false;
+    }
+
+    public override void castSpell(Vector3 position, int playerCasting) {
+        Ray ray = Camera.main.ScreenPointToRay(position);
+        // Cast ray and check if it hits the floor
+        RaycastHit hit;
+        if(Physics.Raycast(ray, out hit)) {
+            GameObject target = hit.collider.gameObject;
+            if(target.tag.Equals("Floor")) {
+                audioController.playFireball();
+                GameObject effect = Instantiate(fireballPrefab, hit.point + new Vector3(0f,0.3f,0f), fireballPrefab.transform.rotation)as GameObject;
+                effect.GetComponent<FireballController>().damagePoints = damagePoints;
+                GameController gc = GameObject.Find("GameController").GetComponent<GameController>();
+                int team = gc.players[playerCasting].team;
+                effect.GetComponent<FireballController>().alliedTeam = team;
+                consumeMana(playerCasting);
+                StartCoroutine(destroyArea(effect, areaDuration));
+            }
+        }
+    }
+
+    public override void castSpell(GameObject target, int playerCasting) {
+        castSpell(target.transform.position, playerCasting);
+    }
+
+    // Waits and then vanishes with the area
+    IEnumerator destroyArea(GameObject area, float time)
+    {
+        yield return new WaitForSeconds(time);
+        area.GetComponent<SphereCollider>().enabled = false;
+        // Leave one more second for the troops to apply the damage
+        Destroy(area, 1);
+    }
+
+}
