@@ -5,7 +5,7 @@ using System.Collections.Generic;
 [Serializable]
 public class PlayerGameData
 {
-    public static PlayerGameData current;
+    public static PlayerGameData current = new PlayerGameData();
 
     public int stage = 1;
     public float stageProgress = 0;

@@ -39,7 +39,7 @@ public class TutorialController : MonoBehaviour {
     public int currentStep;
 	// Use this for initialization
 	void Start () {
-        // This static flag is cleared only when step 33 is reached.
+        // This static flag is cleared when the tutorial is left, at step 33 or by the back button.
         GameController.playingTutorial = true;
         gameController = GameObject.Find("GameController").GetComponent<GameController>();
         player1 = gameController.players[1];
@@ -426,6 +426,7 @@ public class TutorialController : MonoBehaviour {
 
     public void BackToMainMenu()
     {
+        GameController.playingTutorial = false;
         SceneManager.LoadScene("MainMenu");
     }
 }
