@@ -410,7 +410,7 @@ public static class Scenes
         NodeController neutral = MakeNode(battle, "NeutralNode", structure, -2.5f, 2f, 0, false, 5f);
         NodeController tower = MakeNode(battle, "Tower", structure, -1f, 0f, 0, true, 8f);
         NodeController red1 = MakeNode(battle, "RedNode1", structure, 2f, 0f, 2, false, 20f);
-        NodeController red2 = MakeNode(battle, "RedNode2", structure, 4f, 2f, 2, false, 20f);
+        NodeController red2 = MakeNode(battle, "RedNode2", structure, 5f, 3f, 2, false, 10f);
         Connect(player, neutral);
         Connect(player, tower);
         Connect(neutral, tower);

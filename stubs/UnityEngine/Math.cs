@@ -124,9 +124,9 @@ namespace UnityEngine
         {
             get
             {
-                double sinX = Math.Clamp(-2.0 * (y * z - w * x), -1.0, 1.0);
-                double ex = Math.Asin(sinX);
-                double ey = Math.Atan2(2.0 * (x * z + w * y), 1.0 - 2.0 * (x * x + y * y));
+                double m02 = 2.0 * (x * z + w * y), m22 = 1.0 - 2.0 * (x * x + y * y);
+                double ex = Math.Atan2(-2.0 * (y * z - w * x), Math.Sqrt(m02 * m02 + m22 * m22));
+                double ey = Math.Atan2(m02, m22);
                 double ez = Math.Atan2(2.0 * (x * y + w * z), 1.0 - 2.0 * (x * x + z * z));
                 return new Vector3(Degrees(ex), Degrees(ey), Degrees(ez));
             }
