@@ -43,6 +43,67 @@ public abstract class GameTest : IDisposable
         Engine.LoadScene(scene);
     }
 
+    // From the splash screen to the main menu.
+    protected static void Launch()
+    {
+        Start("SplashScreen");
+        Do("wait 3.6");
+    }
+
+    // A campaign battle of the stage, from the main menu.
+    protected static void Campaign(int stage = 1)
+    {
+        Launch();
+        PlayerGameData.current.stage = stage;
+        Do("click Campaign", "wait 0.2");
+    }
+
+    protected void WriteSave(PlayerGameData data)
+    {
+        File.WriteAllText(Path.Combine(saveFolder, "playerSavedData.gd"), JsonUtility.ToJson(data));
+    }
+
+    protected PlayerGameData ReadSave()
+    {
+        return JsonUtility.FromJson<PlayerGameData>(File.ReadAllText(Path.Combine(saveFolder, "playerSavedData.gd")));
+    }
+
+    protected static string Printed(params string[] commands)
+    {
+        TextWriter console = Console.Out;
+        StringWriter printed = new StringWriter();
+        Console.SetOut(printed);
+        try
+        {
+            Do(commands);
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        return printed.ToString();
+    }
+
+    protected static NodeController Node(string name)
+    {
+        return Find<NodeController>(name);
+    }
+
+    protected static Player Player(string name)
+    {
+        return Find<Player>(name);
+    }
+
+    protected static List<TroopsController> Troops(int team)
+    {
+        return Engine.ActiveObjects().ConvertAll(g => g.GetComponent<TroopsController>()).FindAll(t => t != null && t.team == team);
+    }
+
+    protected static bool Active(string name)
+    {
+        return GameObject.Find(name) != null;
+    }
+
     protected static void Do(params string[] commands)
     {
         foreach (string command in commands)
