@@ -158,11 +158,7 @@ namespace UnityEngine
             set { gameObject.name = value; }
         }
 
-        public string tag
-        {
-            get { return gameObject.tag; }
-            set { gameObject.tag = value; }
-        }
+        public string tag { get { return gameObject.tag; } }
 
         public T GetComponent<T>()
         {

@@ -46,7 +46,7 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        public Material sharedMaterial;
+        internal Material sharedMaterial;
         public int sortingOrder;
         bool ownMaterial;
 
@@ -61,11 +61,6 @@ namespace UnityEngine
                     ownMaterial = true;
                 }
                 return sharedMaterial;
-            }
-            set
-            {
-                sharedMaterial = value;
-                ownMaterial = true;
             }
         }
 
