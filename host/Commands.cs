@@ -125,10 +125,11 @@ public static class Commands
     static void Tap(string[] words)
     {
         Vector3 point;
+        GameObject target = words.Length == 2 ? Named(words[1]) : null;
         if (words.Length == 3 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float x) && float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out float z))
             point = new Vector3(x, z, 0f);
-        else if (words.Length == 2 && Named(words[1]) != null)
-            point = ScreenPoint(GameObject.Find(words[1]));
+        else if (target != null)
+            point = ScreenPoint(target);
         else
         {
             Console.WriteLine("tap takes an object or X Z");
