@@ -134,7 +134,7 @@ namespace UnityEngine
 
         public static GameObject Find(string name)
         {
-            return Engine.ActiveObjects().Find(g => g.name == name);
+            return Engine.FindObject(g => g.name == name);
         }
 
         public static GameObject[] FindGameObjectsWithTag(string tag)

@@ -145,7 +145,7 @@ namespace UnityEngine
         {
             get
             {
-                GameObject g = Engine.ActiveObjects().Find(o => o.tag == "MainCamera" && o.GetComponent<Camera>() != null);
+                GameObject g = Engine.FindObject(o => o.tag == "MainCamera" && o.GetComponent<Camera>() != null);
                 return g == null ? null : g.GetComponent<Camera>();
             }
         }
