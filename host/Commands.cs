@@ -146,20 +146,31 @@ public static class Commands
         return value.ToString("0.##", CultureInfo.InvariantCulture);
     }
 
-    // The scene, then each active object with what it shows, then the troops of each team.
+    // The scene, the map, then each active object with what it shows, then the troops of each team.
     public static string Screen()
     {
         StringBuilder screen = new StringBuilder("== " + SceneManager.GetActiveScene().name + " ==\n");
         GameObject players = GameObject.Find("Players");
-        Dictionary<int, List<Vector3>> troops = new Dictionary<int, List<Vector3>>();
+        GameObject generator = GameObject.Find("MapGenerator");
+        if (generator != null)
+        {
+            MapGenerator map = generator.GetComponent<MapGenerator>();
+            GameObject structure = map.nodeStructures.First(s => s.activeSelf);
+            screen.Append("map: " + structure.name + ", " + map.environments.First(e => e.activeSelf).name + "\n");
+            // MapGenerator gives every road of the structure the same sprite.
+            Sprite road = structure.transform.GetChild(0).GetChild(0).GetChild(0).GetComponent<SpriteRenderer>().sprite;
+            if (road != null)
+                screen.Append("roads: " + road.name + "\n");
+        }
+        Dictionary<int, List<TroopsController>> troops = new Dictionary<int, List<TroopsController>>();
         foreach (GameObject g in Engine.ActiveObjects())
         {
             TroopsController troop = g.GetComponent<TroopsController>();
             if (troop != null)
             {
                 if (!troops.ContainsKey(troop.team))
-                    troops[troop.team] = new List<Vector3>();
-                troops[troop.team].Add(g.transform.position);
+                    troops[troop.team] = new List<TroopsController>();
+                troops[troop.team].Add(troop);
                 continue;
             }
             List<string> parts = new List<string>();
@@ -175,22 +186,32 @@ public static class Commands
             Image image = g.GetComponent<Image>();
             if (image != null && image.sprite != null)
                 parts.Add("image " + image.sprite.name + (image.fillAmount < 1f ? " filled " + Number(image.fillAmount) : "") + (image.alpha < 1f ? " alpha " + Number(image.alpha) : ""));
+            // A spell's area is shown where it lies.
+            if (image != null && g.GetComponent<SphereCollider>() != null)
+                parts.Add("at " + Number(g.transform.position.x) + " " + Number(g.transform.position.z));
             NodeController node = g.GetComponent<NodeController>();
+            SpriteRenderer look = g.GetComponent<SpriteRenderer>();
             if (node != null)
-                parts.Add((node.isTower ? "tower of " : "node of ") + players.transform.GetChild(node.player).name + ", strength " + Mathf.FloorToInt(node.currentStrength) + (node.defensiveValue > 1f ? ", shielded" : ""));
+                parts.Add((node.isTower ? "tower of " : "node of ") + players.transform.GetChild(node.player).name + ", strength " + Mathf.FloorToInt(node.currentStrength) + (node.defensiveValue > 1f ? ", shielded" : "") + (node.isTower ? ", " + look.sprite.name + (look.flipX ? " flipped" : "") : ""));
             ManaController mana = g.GetComponent<ManaController>();
             if (mana != null)
                 parts.Add("mana " + Number(mana.currentMana) + " of " + Number(mana.maxMana) + ", " + g.GetComponent<Player>().nNodes + " nodes");
             if (parts.Count > 0)
                 screen.Append(g.name + ": " + string.Join(" ", parts) + "\n");
         }
-        foreach (KeyValuePair<int, List<Vector3>> team in troops.OrderBy(t => t.Key))
+        foreach (KeyValuePair<int, List<TroopsController>> team in troops.OrderBy(t => t.Key))
         {
             Vector3 sum = Vector3.zero;
-            foreach (Vector3 p in team.Value)
-                sum += p;
+            foreach (TroopsController troop in team.Value)
+                sum += troop.transform.position;
             Vector3 center = sum / team.Value.Count;
-            screen.Append("troops of " + players.transform.GetChild(team.Key).name + ": " + team.Value.Count + " around " + Number(center.x) + " " + Number(center.z) + "\n");
+            int fighting = team.Value.Count(t => t.GetComponent<Animator>().GetBool("Attacking"));
+            int frozen = team.Value.Count(t => t.frozen);
+            screen.Append("troops of " + players.transform.GetChild(team.Key).name + ": " + team.Value.Count + " around " + Number(center.x) + " " + Number(center.z) + (fighting > 0 ? ", " + fighting + " fighting" : "") + (frozen > 0 ? ", " + frozen + " frozen" : ""));
+            // A troop's own attack is 1, the value that the attack buff sets back at its end.
+            foreach (IGrouping<float, TroopsController> buffed in team.Value.Where(t => t.attackValue > 1f).GroupBy(t => t.attackValue))
+                screen.Append(", " + buffed.Count() + " with attack " + Number(buffed.Key));
+            screen.Append("\n");
         }
         return screen.ToString();
     }

@@ -300,15 +300,16 @@ public static class Scenes
         spell.spellName = name;
         spell.manaCost = manaCost;
         spell.gameObject.AddComponent<Button>().onClick.AddListener(() => caster.SetSpellBeingCast(spell));
-        Make(name + "Highlight", spell.gameObject, null, false);
+        MakeImage(name + "Highlight", spell.gameObject, name.ToLowerInvariant() + "_highlight", false);
         MakeImage(name + "Icon", spell.gameObject, name.ToLowerInvariant());
         return spell;
     }
 
-    // A spell's effect; an area spell's effect has a trigger of that radius.
+    // A spell's effect, shown as a placeholder of its name; an area spell's effect has a trigger
+    // of that radius.
     static GameObject Effect(string name, float radius)
     {
-        GameObject effect = MakePrefab(Make(name));
+        GameObject effect = MakePrefab(MakeImage(name, null, name).gameObject);
         effect.transform.position = new Vector3(0f, 0.3f, 0f);
         if (radius > 0f)
         {
