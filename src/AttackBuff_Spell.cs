@@ -47,7 +47,7 @@ public class AttackBuff_Spell : Spell {
     }
     
     public override void castSpell(GameObject target, int playerCasting) {
-        castSpell(target.transform.position, playerCasting);
+        castSpell(target.transform.position, playerCasting, true);
     }
 
     public void castSpell(Vector3 position, int playerCasting, bool overrideCastSpell)

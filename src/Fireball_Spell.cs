@@ -45,7 +45,14 @@ public class Fireball_Spell : Spell {
     }
 
     public override void castSpell(GameObject target, int playerCasting) {
-        castSpell(target.transform.position, playerCasting);
+        // The target's position is a world point, not a screen point, so the area is placed there
+        audioController.playFireball();
+        GameObject effect = Instantiate(fireballPrefab, target.transform.position + new Vector3(0f,0.3f,0f), fireballPrefab.transform.rotation)as GameObject;
+        effect.GetComponent<FireballController>().damagePoints = damagePoints;
+        GameController gc = GameObject.Find("GameController").GetComponent<GameController>();
+        effect.GetComponent<FireballController>().alliedTeam = gc.players[playerCasting].team;
+        consumeMana(playerCasting);
+        StartCoroutine(destroyArea(effect, areaDuration));
     }
 
     // Waits and then vanishes with the area

@@ -48,7 +48,15 @@ public class Freeze_Spell : Spell {
     }
 
     public override void castSpell(GameObject target, int playerCasting) {
-        castSpell(target.transform.position, playerCasting);    
+        // The target's position is a world point, not a screen point, so the area is placed there
+        audioController.playFreeze();
+        GameObject effect = Instantiate(freezePrefab, target.transform.position + new Vector3(0f,0.3f,0f), freezePrefab.transform.rotation)as GameObject;
+        effect.GetComponent<FreezeController>().movementValue = movementValue;
+        effect.GetComponent<FreezeController>().duration = buffDuration;
+        GameController gc = GameObject.Find("GameController").GetComponent<GameController>();
+        effect.GetComponent<FreezeController>().alliedTeam = gc.players[playerCasting].team;
+        consumeMana(playerCasting);
+        StartCoroutine(destroyArea(effect, areaDuration));
     }
     
     // Waits and then vanishes with the area

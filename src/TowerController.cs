@@ -104,5 +104,12 @@ public class TowerController : MonoBehaviour
 
 		}	
 	}
+
+	// A target that walks out of range alive is dropped, so the tower can engage the next one
+	void OnTriggerExit(Collider other)
+	{
+		if(other.gameObject == target)
+			target = null;
+	}
 	
 }

@@ -61,6 +61,25 @@ public class BattleTests : GameTest
     }
 
     [Fact]
+    public void TowerDropsATargetThatLeavesItsRangeAlive()
+    {
+        Campaign();
+        Player("Red").GetComponent<AIController>().enabled = false;
+        NodeController home = Node("PlayerNode"), ai = Node("AINode");
+        ai.SendTroops(new List<GameObject> { ai.gameObject, home.gameObject }, 1);
+        TroopsController troop = Troops(2)[0];
+        troop.strength = 100f;
+        for (int i = 0; i < 1000 && troop.transform.position.x > -2.2f; i++)
+            Do("wait 0.02");
+        Assert.True(troop.strength < 100f);
+        for (int i = 0; i < 60; i++)
+        {
+            Do("wait 0.02");
+            Assert.False(Active("Projectile(Clone)"));
+        }
+    }
+
+    [Fact]
     public void NodeSpellsBuffOwnNodesForTheirDurationAndSpendMana()
     {
         Campaign();
@@ -119,6 +138,16 @@ public class BattleTests : GameTest
         Do("click Fireball", $"tap {red.x:0.00} {red.z + 0.3f:0.00}", "wait 0.1");
         Assert.Empty(Troops(2));
         Assert.Equal(2f, mana.currentMana, 1);
+
+        // Cast on an object, as a computer player would: the area lands where the object stands.
+        Vector3 neutral = Node("NeutralNode1").transform.position;
+        foreach (Spell spell in SpellCaster.spells.Skip(2))
+        {
+            Player("Red").GetComponent<ManaController>().currentMana = 10f;
+            spell.castSpell(Node("NeutralNode1").gameObject, 2);
+            Vector3 area = Engine.ActiveObjects().FindLast(g => g.name == spell.spellName + "Area(Clone)").transform.position;
+            Assert.Equal((neutral.x, neutral.z), (area.x, area.z));
+        }
     }
 
     [Fact]
