@@ -69,7 +69,7 @@ public class AI_Level04 : AIController
                             if (adjacentEnemies[j].GetComponentInChildren<NodeController>().currentStrength * 2f + 2f <= minStrength)
                             {
                                 target = adjacentNodes.IndexOf(adjacentEnemies[j]);
-                                minStrength = adjacentEnemies[j].GetComponentInChildren<NodeController>().currentStrength;
+                                minStrength = adjacentEnemies[j].GetComponentInChildren<NodeController>().currentStrength * 2f + 2f;
                             }
                         }
 
@@ -81,7 +81,7 @@ public class AI_Level04 : AIController
                                 if (adjacentEnemies[j].GetComponentInChildren<NodeController>().currentStrength * 1.5f <= minStrength)
                                 {
                                     target = adjacentNodes.IndexOf(adjacentEnemies[j]);
-                                    minStrength = adjacentEnemies[j].GetComponentInChildren<NodeController>().currentStrength;
+                                    minStrength = adjacentEnemies[j].GetComponentInChildren<NodeController>().currentStrength * 1.5f;
                                 }
                             }
                         }

@@ -170,7 +170,6 @@ public class GameOver : MonoBehaviour
         }
         else if (PlayerGameData.current.stageProgress >= 1)
         {
-            shouldIshow100 = true;
             if (stage == 8)
             {
                 unlockAchievment(8);
@@ -185,6 +184,7 @@ public class GameOver : MonoBehaviour
             }
             else
             {
+                shouldIshow100 = true;
                 unlockAchievment(stage);
                 stage = stage + 1;
                 PlayerGameData.current.stage = stage;

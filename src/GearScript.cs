@@ -61,7 +61,6 @@ public class GearScript : MonoBehaviour
             
             StartCoroutine(waitBeforeAnim(0.5f));
             Debug.Log(tierProgress * 100);
-            adjustProgress(animFrom, animTo);
         }
     }
 
@@ -115,7 +114,9 @@ public class GearScript : MonoBehaviour
 
     IEnumerator waitBeforeAnim(float _time)
     {
-        yield return new WaitForSeconds(_time);
+        // The game over screen holds timeScale at 0, so the pause counts real time
+        yield return new WaitForSecondsRealtime(_time);
+        adjustProgress(animFrom, animTo);
     }
 
     public void adjustProgress(double _lastPercent, double _targetPercent)

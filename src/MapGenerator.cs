@@ -190,6 +190,11 @@ public class MapGenerator : MonoBehaviour {
 		}
 
 
+		if (GameOver.retrying) {
+			envNum = GameOver.currentEnvironment;
+			structNum = GameOver.currentStructure;
+		}
+
 		//if played maps is complete, erase the first one
 		if(PlayerGameData.current.selectedMaps.Count == 3){
 			PlayerGameData.current.selectedMaps.RemoveAt(0);
@@ -200,11 +205,6 @@ public class MapGenerator : MonoBehaviour {
 
 		//Save Map selected index
 		PersistenceController.Save();
-
-		if (GameOver.retrying) {
-			envNum = GameOver.currentEnvironment;
-			structNum = GameOver.currentStructure;
-		}
 
 		//activate env
 		if (!debugging) {

@@ -310,13 +310,14 @@ public class TutorialController : MonoBehaviour {
             case 25:
                 inputController.SetActive(true);
                 freezeButtonArrow.SetActive(false);
+                freezeCastArrow.SetActive(true);
                 tutorialText.text = "Well done! Now select the area you want to freeze!";
                 EnableSpell(false, 4);
                 break;
             case 26:
                 Time.timeScale = 1;
                 inputController.SetActive(false);
-                freezeCastArrow.SetActive(true);
+                freezeCastArrow.SetActive(false);
                 tutorialText.text = "Yes! Now we won us some extra time to grow a better defense.";
                 // After 1.5 seconds, step 27 sends four waves, then waits 2 seconds for step 28.
                 StartCoroutine(WaitForNextStep(1.5f));
