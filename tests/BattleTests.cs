@@ -140,13 +140,13 @@ public class BattleTests : GameTest
         Assert.Equal(2f, mana.currentMana, 1);
 
         // Cast on an object, as a computer player would: the area lands where the object stands.
-        Vector3 neutral = Node("NeutralNode1").transform.position;
+        GameObject neutral = Node("NeutralNode1").gameObject;
         foreach (Spell spell in SpellCaster.spells.Skip(2))
         {
             Player("Red").GetComponent<ManaController>().currentMana = 10f;
-            spell.castSpell(Node("NeutralNode1").gameObject, 2);
+            spell.castSpell(neutral, 2);
             Vector3 area = Engine.ActiveObjects().FindLast(g => g.name == spell.spellName + "Area(Clone)").transform.position;
-            Assert.Equal((neutral.x, neutral.z), (area.x, area.z));
+            Assert.Equal((neutral.transform.position.x, neutral.transform.position.z), (area.x, area.z));
         }
     }
 
