@@ -61,7 +61,7 @@ public class TowerController : MonoBehaviour
 			float angle = Quaternion.FromToRotation(Vector3.up, target.transform.position - transform.position).eulerAngles.x;
 
 			if (angle < 45) {
-				towerSprite.sprite = towerSprites[6];	// LEFT
+				towerSprite.sprite = towerSprites[LEFT];	// LEFT
 
 				if(transform.position.x < target.transform.position.x)
 					towerSprite.flipX = true;
@@ -69,7 +69,7 @@ public class TowerController : MonoBehaviour
 					towerSprite.flipX = false;
 
 			}else if (angle < 65) {
-				towerSprite.sprite = towerSprites[7];	// UPLEFT
+				towerSprite.sprite = towerSprites[UPLEFT];	// UPLEFT
 				if(transform.position.x < target.transform.position.x)
 					towerSprite.flipX = true;
 				else
@@ -81,19 +81,19 @@ public class TowerController : MonoBehaviour
 				towerSprite.flipX = false;
 
 			}else if (angle < 295) {
-				towerSprite.sprite = towerSprites[3];	// DOWN
+				towerSprite.sprite = towerSprites[DOWN];	// DOWN
 				towerSprite.flipX = false;
 
 
 			}else if (angle < 315) {
-				towerSprite.sprite = towerSprites[5];	// DOWNLEFT
+				towerSprite.sprite = towerSprites[DOWNLEFT];	// DOWNLEFT
 				if(transform.position.x < target.transform.position.x)
 					towerSprite.flipX = true;
 				else
 					towerSprite.flipX = false;
 
 			} else {
-				towerSprite.sprite = towerSprites[6];	// LEFT
+				towerSprite.sprite = towerSprites[LEFT];	// LEFT
 				if(transform.position.x < target.transform.position.x)
 					towerSprite.flipX = true;
 				else
