@@ -34,7 +34,7 @@ public class AttackBuff_Spell : Spell {
             GameObject target = hit.collider.gameObject;
             if(target.tag.Equals("Floor")) {
                 audioController.playAttack();
-                GameObject effect = Instantiate(attackBuffPrefab, hit.point, new Quaternion(0, 0, 0, 0)) as GameObject;
+                GameObject effect = Instantiate(attackBuffPrefab, hit.point, new Quaternion(0, 0, 0, 0));
                 effect.GetComponent<AttackBuffController>().attackValue = attackValue;
                 effect.GetComponent<AttackBuffController>().duration = buffDuration;
                 GameController gc = GameObject.Find("GameController").GetComponent<GameController>();
@@ -53,7 +53,7 @@ public class AttackBuff_Spell : Spell {
     public void castSpell(Vector3 position, int playerCasting, bool overrideCastSpell)
     {
         audioController.playAttack();
-        GameObject effect = Instantiate(attackBuffPrefab, position, new Quaternion(0, 0, 0, 0)) as GameObject;
+        GameObject effect = Instantiate(attackBuffPrefab, position, new Quaternion(0, 0, 0, 0));
         effect.GetComponent<AttackBuffController>().attackValue = attackValue;
         effect.GetComponent<AttackBuffController>().duration = buffDuration;
         GameController gc = GameObject.Find("GameController").GetComponent<GameController>();

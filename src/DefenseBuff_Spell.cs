@@ -48,7 +48,7 @@ public class DefenseBuff_Spell : Spell
     IEnumerator applyBuff(GameObject target, float duration) {
         target.GetComponent<NodeController>().defensiveValue = defenseValue;
         
-        GameObject defenseBuffEffect = Instantiate(defenseBuffPrefab, target.transform.position + defenseBuffPrefab.transform.position, defenseBuffPrefab.transform.rotation) as GameObject;
+        GameObject defenseBuffEffect = Instantiate(defenseBuffPrefab, target.transform.position + defenseBuffPrefab.transform.position, defenseBuffPrefab.transform.rotation);
 
         yield return new WaitForSeconds(duration);
 

@@ -33,7 +33,7 @@ public class Fireball_Spell : Spell {
             GameObject target = hit.collider.gameObject;
             if(target.tag.Equals("Floor")) {
                 audioController.playFireball();
-                GameObject effect = Instantiate(fireballPrefab, hit.point + new Vector3(0f,0.3f,0f), fireballPrefab.transform.rotation)as GameObject;
+                GameObject effect = Instantiate(fireballPrefab, hit.point + new Vector3(0f,0.3f,0f), fireballPrefab.transform.rotation);
                 effect.GetComponent<FireballController>().damagePoints = damagePoints;
                 GameController gc = GameObject.Find("GameController").GetComponent<GameController>();
                 int team = gc.players[playerCasting].team;
@@ -47,7 +47,7 @@ public class Fireball_Spell : Spell {
     public override void castSpell(GameObject target, int playerCasting) {
         // The target's position is a world point, not a screen point, so the area is placed there
         audioController.playFireball();
-        GameObject effect = Instantiate(fireballPrefab, target.transform.position + new Vector3(0f,0.3f,0f), fireballPrefab.transform.rotation)as GameObject;
+        GameObject effect = Instantiate(fireballPrefab, target.transform.position + new Vector3(0f,0.3f,0f), fireballPrefab.transform.rotation);
         effect.GetComponent<FireballController>().damagePoints = damagePoints;
         GameController gc = GameObject.Find("GameController").GetComponent<GameController>();
         effect.GetComponent<FireballController>().alliedTeam = gc.players[playerCasting].team;

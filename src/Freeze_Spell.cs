@@ -34,7 +34,7 @@ public class Freeze_Spell : Spell {
             GameObject target = hit.collider.gameObject;
             if(target.tag.Equals("Floor")) {
                 audioController.playFreeze();
-                GameObject effect = Instantiate(freezePrefab, hit.point + new Vector3(0f,0.3f,0f), freezePrefab.transform.rotation)as GameObject;
+                GameObject effect = Instantiate(freezePrefab, hit.point + new Vector3(0f,0.3f,0f), freezePrefab.transform.rotation);
                 effect.GetComponent<FreezeController>().movementValue = movementValue;
                 effect.GetComponent<FreezeController>().duration = buffDuration;
                 GameController gc = GameObject.Find("GameController").GetComponent<GameController>();
@@ -50,7 +50,7 @@ public class Freeze_Spell : Spell {
     public override void castSpell(GameObject target, int playerCasting) {
         // The target's position is a world point, not a screen point, so the area is placed there
         audioController.playFreeze();
-        GameObject effect = Instantiate(freezePrefab, target.transform.position + new Vector3(0f,0.3f,0f), freezePrefab.transform.rotation)as GameObject;
+        GameObject effect = Instantiate(freezePrefab, target.transform.position + new Vector3(0f,0.3f,0f), freezePrefab.transform.rotation);
         effect.GetComponent<FreezeController>().movementValue = movementValue;
         effect.GetComponent<FreezeController>().duration = buffDuration;
         GameController gc = GameObject.Find("GameController").GetComponent<GameController>();

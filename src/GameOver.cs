@@ -198,7 +198,7 @@ public class GameOver : MonoBehaviour
 
     void sanitizeProgress()
     {
-        float toIntProgess = (float)System.Math.Truncate((double)(PlayerGameData.current.stageProgress * 100));
+        float toIntProgess = (float)System.Math.Truncate(PlayerGameData.current.stageProgress * 100);
         PlayerGameData.current.stageProgress = toIntProgess / 100;
     }
     

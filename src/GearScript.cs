@@ -51,7 +51,7 @@ public class GearScript : MonoBehaviour
         progressBar.fillAmount = tierProgress;
 
         progressText = this.transform.GetChild(2).gameObject.GetComponent<Text>();
-        currentPercent = System.Math.Truncate(((double)(tierProgress * 100)));
+        currentPercent = System.Math.Truncate(tierProgress * 100);
         progressText.text = currentPercent.ToString() + "%";
 
         if (fromGameOver)
@@ -108,7 +108,7 @@ public class GearScript : MonoBehaviour
     void updateGear()
     {
         progressBar.fillAmount = tierProgress;
-        currentPercent = System.Math.Truncate(((double)(tierProgress * 100)));
+        currentPercent = System.Math.Truncate(tierProgress * 100);
         progressText.text = currentPercent.ToString() + "%";
     }
 
@@ -122,8 +122,8 @@ public class GearScript : MonoBehaviour
     public void adjustProgress(double _lastPercent, double _targetPercent)
     {
         Time.timeScale = 1;
-        _targetPercent = System.Math.Truncate((double)(_targetPercent));
-        _lastPercent = System.Math.Truncate((double)(_lastPercent));
+        _targetPercent = System.Math.Truncate(_targetPercent);
+        _lastPercent = System.Math.Truncate(_lastPercent);
 
         if (_targetPercent > _lastPercent)
         {

@@ -21,7 +21,7 @@ public class GearScriptCool : MonoBehaviour {
 		stageText.text = "STAGE " + stageInt;
 
 		Debug.Log ("PlayerGameData.current.stageProgress: " + PlayerGameData.current.stageProgress);
-		tierProgress = (float)PlayerGameData.current.stageProgress;
+		tierProgress = PlayerGameData.current.stageProgress;
 
 		if(this.fromGameOver){
 			tierProgress = (float)(animFrom / 100);

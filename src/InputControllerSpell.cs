@@ -40,7 +40,7 @@ public class InputControllerSpell : MonoBehaviour {
 								routeNodes.Add (g);
 								routeOrigin = g;
 
-								GameObject selectionEffect = (GameObject)Instantiate (blueSelectionEffect, g.transform.position, blueSelectionEffect.transform.rotation);
+								GameObject selectionEffect = Instantiate (blueSelectionEffect, g.transform.position, blueSelectionEffect.transform.rotation);
 								selectionEffect.transform.position += new Vector3 (0.0f, 0.3f, 0.0f);
 
 								selectionEffects.Add (selectionEffect);
@@ -60,9 +60,9 @@ public class InputControllerSpell : MonoBehaviour {
 
 								GameObject selectionEffect; 
 								if(g.GetComponent<NodeController>().player == 1){
-									selectionEffect = (GameObject)Instantiate (blueSelectionEffect, g.transform.position, blueSelectionEffect.transform.rotation);
+									selectionEffect = Instantiate (blueSelectionEffect, g.transform.position, blueSelectionEffect.transform.rotation);
 								} else {
-									selectionEffect = (GameObject)Instantiate (redSelecctionEffect, g.transform.position, blueSelectionEffect.transform.rotation);
+									selectionEffect = Instantiate (redSelecctionEffect, g.transform.position, blueSelectionEffect.transform.rotation);
 								}
 								selectionEffect.transform.position += new Vector3 (0.0f, 0.3f, 0.0f);
 

@@ -76,7 +76,7 @@ public class NodeController : MonoBehaviour
 			spawnPosition.x += offsetX;
 			spawnPosition.z += offsetZ;
 
-			GameObject troop = Instantiate(troopPrefab, spawnPosition, Quaternion.Euler(90f, 0f, 0f)) as GameObject;
+			GameObject troop = Instantiate(troopPrefab, spawnPosition, Quaternion.Euler(90f, 0f, 0f));
 			TroopsController troopController = troop.GetComponent<TroopsController>();
 			troopController.team = gc.players[player].team;
 			troopController.attackValue = offensiveValue;

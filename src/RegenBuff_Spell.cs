@@ -47,7 +47,7 @@ public class RegenBuff_Spell : Spell
     IEnumerator applyBuff(GameObject target, float duration) {
         target.GetComponent<NodeController>().regenRate = regenRate;
         
-        GameObject regenEffect = Instantiate(regenPrefab, target.transform.position + regenPrefab.transform.position, regenPrefab.transform.rotation) as GameObject;
+        GameObject regenEffect = Instantiate(regenPrefab, target.transform.position + regenPrefab.transform.position, regenPrefab.transform.rotation);
 
         yield return new WaitForSeconds(duration);
 

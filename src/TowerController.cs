@@ -38,7 +38,7 @@ public class TowerController : MonoBehaviour
 
 
 			if (attackTimer <= 0.0f) {			// fire projectile to target
-				GameObject projectile = Instantiate(projectilePrefab, transform.position, projectilePrefab.transform.rotation) as GameObject;
+				GameObject projectile = Instantiate(projectilePrefab, transform.position, projectilePrefab.transform.rotation);
 
 				projectile.GetComponent<ProjectileMovement>().target = target;
 				projectile.GetComponent<ProjectileMovement>().attackDamage = attackDamage;
