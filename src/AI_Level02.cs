@@ -90,14 +90,14 @@ public class AI_Level02 : AIController
                 }
             }
 
-            // Debilitate spell casting
+            // Regeneration spell casting
             ManaController manaController = GetComponent<ManaController>();
 
             if (manaController.currentMana >= 4f)
             {
                 int spellTarget = -1;
 
-                // Always looking for try to kill the weakest node
+                // Always looking for the weakest node
                 float minStrength = 30f;
                 for (int j = 0; j < availableNodes.Count; j++)
                 {
@@ -112,9 +112,9 @@ public class AI_Level02 : AIController
 
                 if (spellTarget != -1)
                 {
-                    Spell debilitateSpell = SpellCaster.spells[0];
+                    Spell regenSpell = SpellCaster.spells[0];
 
-                    debilitateSpell.castSpell(availableNodes[spellTarget].transform.GetChild(0).gameObject, me.id);
+                    regenSpell.castSpell(availableNodes[spellTarget].transform.GetChild(0).gameObject, me.id);
                 }
             }
 

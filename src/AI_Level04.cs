@@ -149,7 +149,7 @@ public class AI_Level04 : AIController
                 {
                     int spellTarget = -1;
 
-                    // Always looking for try to kill the weakest node
+                    // Always looking for the weakest node
                     float minStrength = 30f;
                     for (int j = 0; j < availableNodes.Count; j++)
                     {
@@ -161,7 +161,7 @@ public class AI_Level04 : AIController
                             StartCoroutine(RaiseShield(availableNodes[j].transform.GetChild(0).gameObject, 2f));
                             break;
                         }
-                        // Debilitate spell casting
+                        // Regeneration spell casting
                         else if (manaController.currentMana >= 6f && node.currentStrength < minStrength && !node.isTower)
                         {
                             spellTarget = j;
@@ -171,9 +171,9 @@ public class AI_Level04 : AIController
 
                     if (spellTarget != -1)
                     {
-                        Spell debilitateSpell = SpellCaster.spells[0];
+                        Spell regenSpell = SpellCaster.spells[0];
 
-                        debilitateSpell.castSpell(availableNodes[spellTarget].transform.GetChild(0).gameObject, me.id);
+                        regenSpell.castSpell(availableNodes[spellTarget].transform.GetChild(0).gameObject, me.id);
                     }
                 }
             }

@@ -10,11 +10,11 @@ public class FreezeController : MonoBehaviour
 
     void OnTriggerEnter(Collider other) {
         if(other.gameObject.tag == "Troops" && other.gameObject.GetComponent<TroopsController>().team != alliedTeam) {
-            StartCoroutine(buffUnit(other.gameObject));
+            StartCoroutine(freezeUnit(other.gameObject));
         }
     }
 
-    IEnumerator buffUnit(GameObject unit) {
+    IEnumerator freezeUnit(GameObject unit) {
         unit.GetComponent<TroopsController>().speed = movementValue;
         unit.GetComponent<TroopsController>().frozen = true;
         yield return new WaitForSeconds(duration);

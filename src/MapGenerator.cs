@@ -64,7 +64,7 @@ public class MapGenerator : MonoBehaviour {
 		int envNum = 0;
 		int structNum = 0;
 
-		AIController AI_Temp = aiList[0];
+		AIController aiTemplate = aiList[0];
 
 		//Select parent map index
 		int listSize = 0;
@@ -84,7 +84,7 @@ public class MapGenerator : MonoBehaviour {
 			envNum = stage_01_mapList[MapIndex][1];
 
 			//ai list [place in the array]
-			AI_Temp = aiList[0];
+			aiTemplate = aiList[0];
 
 		} else if (stage == 2) {
 			
@@ -98,7 +98,7 @@ public class MapGenerator : MonoBehaviour {
 			//environment
 			envNum = stage_02_mapList[MapIndex][1];
 
-			AI_Temp = aiList[1]; 
+			aiTemplate = aiList[1]; 
 
 		} else if (stage == 3) {
 			
@@ -112,7 +112,7 @@ public class MapGenerator : MonoBehaviour {
 			//environment
 			envNum = stage_03_mapList[MapIndex][1];
 
-			AI_Temp = aiList[2];
+			aiTemplate = aiList[2];
 
 		} else if (stage == 4) {
 			
@@ -126,7 +126,7 @@ public class MapGenerator : MonoBehaviour {
 			//environment
 			envNum = stage_04_mapList[MapIndex][1];
 
-			AI_Temp = aiList[3];
+			aiTemplate = aiList[3];
 
 		} else if (stage == 5) {
 			
@@ -141,7 +141,7 @@ public class MapGenerator : MonoBehaviour {
 			//environment
 			envNum = stage_05_mapList[MapIndex][1];
 
-			AI_Temp = aiList[4];
+			aiTemplate = aiList[4];
 
 		} else if (stage == 6) {
 			
@@ -155,7 +155,7 @@ public class MapGenerator : MonoBehaviour {
 			//environment
 			envNum = stage_06_mapList[MapIndex][1];
 
-			AI_Temp = aiList[5];
+			aiTemplate = aiList[5];
 
 		} else if (stage == 7) {
 			
@@ -169,7 +169,7 @@ public class MapGenerator : MonoBehaviour {
 			//environment
 			envNum = stage_07_mapList[MapIndex][1];
 
-			AI_Temp = aiList[6];
+			aiTemplate = aiList[6];
 
 		} else if (stage == 8) {
 			
@@ -183,7 +183,7 @@ public class MapGenerator : MonoBehaviour {
 			//environment
 			envNum = stage_08_mapList[MapIndex][1];
 
-			AI_Temp = aiList[7];
+			aiTemplate = aiList[7];
 
 		} else {
 			Debug.LogError ("No stage or wrong stage selected");
@@ -228,11 +228,9 @@ public class MapGenerator : MonoBehaviour {
 
 		for (int i = 0; i < aiPlayers.Length; i++) {
 			//normal ai
-			Type AI_Temp_Var = AI_Temp.GetType();
-
-			var ai = aiPlayers [i].AddComponent (AI_Temp_Var) as AIController;
-			ai.minAttackTimer = AI_Temp.minAttackTimer;
-			ai.maxAttackTimer = AI_Temp.maxAttackTimer;
+			var ai = aiPlayers [i].AddComponent (aiTemplate.GetType()) as AIController;
+			ai.minAttackTimer = aiTemplate.minAttackTimer;
+			ai.maxAttackTimer = aiTemplate.maxAttackTimer;
 		}
 	}
 

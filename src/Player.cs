@@ -40,10 +40,10 @@ public class Player : MonoBehaviour
 			}
 			else { // If it's not the player, it won
 				
-				GameObject[] emigos = GameObject.FindGameObjectsWithTag("Troops");
-				for(int i = 0; i < emigos.Length; i++) {
-					if(emigos[i].GetComponent<TroopsController>().team == team) {
-						Destroy(emigos[i]);
+				GameObject[] troops = GameObject.FindGameObjectsWithTag("Troops");
+				for(int i = 0; i < troops.Length; i++) {
+					if(troops[i].GetComponent<TroopsController>().team == team) {
+						Destroy(troops[i]);
 					}
 				}
 				gc.CheckVictory();
