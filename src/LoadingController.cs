@@ -12,7 +12,7 @@ public class LoadingController : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		SyncLoadLevel("GenerateMapGameScene");
+		AsyncLoadLevel("GenerateMapGameScene");
 	}
 	
 	// Update is called once per frame
@@ -22,7 +22,7 @@ public class LoadingController : MonoBehaviour {
 		}
 	}
 
-	void SyncLoadLevel(string levelName) {
+	void AsyncLoadLevel(string levelName) {
 		async = SceneManager.LoadSceneAsync (levelName);
 
 		Load();

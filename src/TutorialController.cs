@@ -144,7 +144,7 @@ public class TutorialController : MonoBehaviour {
             case 4:
                 Time.timeScale = 0;
                 tutorialText.text = "Let's start by taking that Neutral node.";
-                break;;
+                break;
             case 5:
                 inputController.SetActive(true);
                 Time.timeScale = 1;
